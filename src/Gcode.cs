@@ -144,7 +144,7 @@ namespace next_cut
                     for (int x = 0; x < newWidth; x++)
                     {
                         // Even rows count a sample as dark below 218.
-                        double pixelValue = resizedMat.Get<double>(y, x);
+                        double pixelValue = resizedMat.Get<byte>(y, x);
                         bool beginEngraving = pixelValue < 218; // 黑色像素
 
                         if (beginEngraving && !isEngraving)
@@ -186,7 +186,7 @@ namespace next_cut
                 {
                     for (int x = newWidth - 1; x >= 0; x--)
                     {
-                        double pixelValue = resizedMat.Get<double>(y, x);
+                        double pixelValue = resizedMat.Get<byte>(y, x);
                         // Odd rows count a sample as dark below 128.
                         bool beginEngraving = pixelValue < 128; // 黑色像素
                         if (beginEngraving && !isEngraving)
