@@ -143,7 +143,7 @@ namespace next_cut
                 {
                     for (int x = 0; x < newWidth; x++)
                     {
-                        // Even rows count a sample as dark below 218.
+                        // Every row counts a sample as dark below 218.
                         double pixelValue = resizedMat.Get<byte>(y, x);
                         bool beginEngraving = pixelValue < 218; // 黑色像素
 
@@ -187,8 +187,8 @@ namespace next_cut
                     for (int x = newWidth - 1; x >= 0; x--)
                     {
                         double pixelValue = resizedMat.Get<byte>(y, x);
-                        // Odd rows count a sample as dark below 128.
-                        bool beginEngraving = pixelValue < 128; // 黑色像素
+                        // The same threshold as even rows, so grey areas are not striped.
+                        bool beginEngraving = pixelValue < 218; // 黑色像素
                         if (beginEngraving && !isEngraving)
                         {
                             startSegmentX = x * xScale;

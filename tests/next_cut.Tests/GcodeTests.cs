@@ -24,19 +24,18 @@ namespace next_cut.Tests
             return bitmap;
         }
 
-        // 偶數列低於 218 燒，奇數列低於 128 燒
+        // 每一列都是低於 218 燒，灰色區域不會一列燒一列不燒
         [Theory]
-        [InlineData(200, true, false)]
-        [InlineData(230, false, false)]
-        [InlineData(100, true, true)]
-        public void Threshold_DependsOnRow(int grey, bool evenBurns, bool oddBurns)
+        [InlineData(200, true)]
+        [InlineData(230, false)]
+        public void Threshold_SameOnEveryRow(int grey, bool burns)
         {
             int[,] values = { { grey, grey, grey, grey }, { grey, grey, grey, grey } };
 
             string text = new Gcode().generateGCode0(Grey(values), 1, 4, 2, 0, 0, 1000, true);
 
-            Assert.Equal(evenBurns, text.Contains("G1 X3.00 Y2.00"));
-            Assert.Equal(oddBurns, text.Contains("G1 X0.00 Y1.00"));
+            Assert.Equal(burns, text.Contains("G1 X3.00 Y2.00"));
+            Assert.Equal(burns, text.Contains("G1 X0.00 Y1.00"));
         }
 
         [Fact]
