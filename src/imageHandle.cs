@@ -209,10 +209,14 @@ namespace next_cut
             float contrastValue = contrast / 100.0f;
             float brightnessValue = brightness / 100.0f;
 
+            Bitmap previous = g_currentImage;
             using (Bitmap tempBitmap = new Bitmap(_originalImage))
             {
                 g_currentImage = AdjustContrastBrightnessDirect(tempBitmap, contrastValue, brightnessValue);
             }
+            // The previous adjusted copy is no longer shown or used; the original is kept.
+            if (previous != _originalImage)
+                previous.Dispose();
         }
 
         /// <summary>

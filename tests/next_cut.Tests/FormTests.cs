@@ -80,10 +80,12 @@ namespace next_cut.Tests
                 form.Get<TrackBar>("trackBar2").Value = 120;
                 onScroll.Invoke(form.Get<TrackBar>("trackBar2"), new object[] { EventArgs.Empty });
                 Assert.Equal(151, form.PixelAt(1, 1).R); // 100 + 0.2 * 255
+                Bitmap first = form.imageHandle.g_currentImage;
 
                 form.Get<TrackBar>("trackBar1").Value = 200;
                 onScroll.Invoke(form.Get<TrackBar>("trackBar1"), new object[] { EventArgs.Empty });
                 Assert.Equal(123, form.PixelAt(1, 1).G); // (100 - 128) * 2 + 128 + 51
+                Assert.Throws<ArgumentException>(() => first.Width); // 上一份調整結果已釋放
             }
         }
 
