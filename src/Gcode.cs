@@ -87,7 +87,11 @@ namespace next_cut
             int cropY = (height - newHeight) / 2;
 
             // 使用 Clone 方法從原始圖像複製指定區域
-            return BitmapConverter.ToMat(CreateBitmap(bmp, cropX, cropY, newWidth, newHeight)); ;
+            using (Bitmap cropped = CreateBitmap(bmp, cropX, cropY, newWidth, newHeight))
+            {
+                bmp.Dispose();
+                return BitmapConverter.ToMat(cropped);
+            }
         }
 
 
@@ -103,7 +107,7 @@ namespace next_cut
             int over_trip = 5;
             Form mainForm = Application.OpenForms["MyFrom"];
             StringBuilder gcode = new StringBuilder(); // 儲存生成的 G-code
-            Bitmap equalized = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            Bitmap equalized;
             equalized = image;
             gcode.Append("M4 S0\n");
 
@@ -226,6 +230,9 @@ namespace next_cut
             gcode.Append("M5\n");
             // 釋放資源
             resizedMat.Release();
+            mat.Release();
+            if (!gray_flag)
+                equalized.Dispose(); // ImageTurnGray 產生的副本
             return gcode.ToString(); // 返回生成的 G-code
         }
 
@@ -238,7 +245,9 @@ namespace next_cut
         public Bitmap ApplyHalftoneEffect(Bitmap originalImage, int gridSize = 2, float maxDotSize = 0.7f)
         {
             // 轉成灰階
-            Bitmap grayscale = toGrayscale(new Bitmap(originalImage));
+            Bitmap copy = new Bitmap(originalImage);
+            Bitmap grayscale = toGrayscale(copy);
+            copy.Dispose();
 
             // 最終的網點圖像
             Bitmap halftoneImage = new Bitmap(originalImage.Width, originalImage.Height);
@@ -267,6 +276,7 @@ namespace next_cut
                     }
                 }
             }
+            grayscale.Dispose();
             return halftoneImage;
         }
 

@@ -308,8 +308,8 @@ namespace next_cut
         /// </summary>
         public void CancelEditing()
         {
-            Image tempImage = Image.FromFile(g_flieName);
-            g_currentImage = new Bitmap(tempImage);
+            using (Image tempImage = Image.FromFile(g_flieName))
+                g_currentImage = new Bitmap(tempImage);
             _originalImage = g_currentImage;
         }
 
@@ -374,6 +374,7 @@ namespace next_cut
                                    GraphicsUnit.Pixel,
                                    attributes);
             }
+            originalImage.Dispose();
 
             return invertedImage;
         }
