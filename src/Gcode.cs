@@ -105,6 +105,8 @@ namespace next_cut
             // Run-in and run-out distance in output units: each row approaches over_trip before
             // its first burn and leaves over_trip past its last, both as S0 rapid moves.
             int over_trip = 5;
+            // Both scan directions count a sample as dark below this, so grey areas are not striped.
+            int dark_threshold = 218;
             Form mainForm = Application.OpenForms["MyFrom"];
             StringBuilder gcode = new StringBuilder(); // 儲存生成的 G-code
             Bitmap equalized;
@@ -147,9 +149,8 @@ namespace next_cut
                 {
                     for (int x = 0; x < newWidth; x++)
                     {
-                        // Every row counts a sample as dark below 218.
                         double pixelValue = resizedMat.Get<byte>(y, x);
-                        bool beginEngraving = pixelValue < 218; // 黑色像素
+                        bool beginEngraving = pixelValue < dark_threshold; // 黑色像素
 
                         if (beginEngraving && !isEngraving)
                         {
@@ -191,8 +192,7 @@ namespace next_cut
                     for (int x = newWidth - 1; x >= 0; x--)
                     {
                         double pixelValue = resizedMat.Get<byte>(y, x);
-                        // The same threshold as even rows, so grey areas are not striped.
-                        bool beginEngraving = pixelValue < 218; // 黑色像素
+                        bool beginEngraving = pixelValue < dark_threshold; // 黑色像素
                         if (beginEngraving && !isEngraving)
                         {
                             startSegmentX = x * xScale;
