@@ -11,7 +11,6 @@ using OpenCvSharp;          // 引入 OpenCvSharp
 using OpenCvSharp.Extensions; // 用於轉換 Mat 和 Bitmap
 using System.Drawing;        // 引入 Bitmap
 using System.Text;          // 引入 StringBuilder
-using System.Windows.Forms;
 
 namespace next_cut
 {
@@ -107,10 +106,8 @@ namespace next_cut
             int over_trip = 5;
             // Both scan directions count a sample as dark below this, so grey areas are not striped.
             int dark_threshold = 218;
-            Form mainForm = Application.OpenForms["MyFrom"];
             StringBuilder gcode = new StringBuilder(); // 儲存生成的 G-code
-            Bitmap equalized;
-            equalized = image;
+            Bitmap equalized = image;
             gcode.Append("M4 S0\n");
 
             // When the picture is not yet grey, ImageHandle.ImageTurnGray flattens it onto white
@@ -149,7 +146,7 @@ namespace next_cut
                 {
                     for (int x = 0; x < newWidth; x++)
                     {
-                        double pixelValue = resizedMat.Get<byte>(y, x);
+                        byte pixelValue = resizedMat.Get<byte>(y, x);
                         bool beginEngraving = pixelValue < dark_threshold; // 黑色像素
 
                         if (beginEngraving && !isEngraving)
@@ -191,7 +188,7 @@ namespace next_cut
                 {
                     for (int x = newWidth - 1; x >= 0; x--)
                     {
-                        double pixelValue = resizedMat.Get<byte>(y, x);
+                        byte pixelValue = resizedMat.Get<byte>(y, x);
                         bool beginEngraving = pixelValue < dark_threshold; // 黑色像素
                         if (beginEngraving && !isEngraving)
                         {
