@@ -76,14 +76,14 @@ namespace next_cut
                 {
 
                     double aspectRatio = (float)g_currentImage.Width / (float)g_currentImage.Height;
-                    int userWitdhInput = mainForm.SetWidth;
-                    if (userWitdhInput != 0)
+                    int userWidthInput = mainForm.SetWidth;
+                    if (userWidthInput != 0)
                     {
-                        double heigthValue = userWitdhInput / aspectRatio;
+                        double heightValue = userWidthInput / aspectRatio;
                         // The flag is raised before the height is written, so the height handler
                         // skips its own recalculation instead of writing the width back.
                         HeightMutual = true;
-                        mainForm.SetHightM = (int)heigthValue;
+                        mainForm.SetHightM = (int)heightValue;
                         mainForm.button9_Switch(true);
                     }
                     else
@@ -116,18 +116,18 @@ namespace next_cut
             cts = new CancellationTokenSource();
 
             double aspectRatio = (float)g_currentImage.Width / (float)g_currentImage.Height;
-            int userWitdhInput = mainForm.SetWidth;
-            if (userWitdhInput == 0)
+            int userWidthInput = mainForm.SetWidth;
+            if (userWidthInput == 0)
             {
                 return;
             }
 
             // Example: a 1000x500 picture (ratio 2) with width 60 gives height 30; the cast
             // truncates any fraction.
-            double heigthValue = userWitdhInput / aspectRatio;
+            double heightValue = userWidthInput / aspectRatio;
             HeightMutual = true;
             WidthMutual = true;
-            mainForm.SetHightM = (int)heigthValue;
+            mainForm.SetHightM = (int)heightValue;
 
             mainForm.button9_Switch(true);
             flag = true;
@@ -164,12 +164,12 @@ namespace next_cut
                     // Here the ratio is height over width, so dividing the typed height by it
                     // gives the width. For 800x600 the ratio is 0.75, and 45 gives 60.
                     double aspectRatio = (float)g_currentImage.Height / (float)g_currentImage.Width;
-                    int userWitdhInput = mainForm.SetHightM;
-                    if (userWitdhInput != 0)
+                    int userHeightInput = mainForm.SetHightM;
+                    if (userHeightInput != 0)
                     {
-                        double heigthValue = userWitdhInput / aspectRatio;
+                        double widthValue = userHeightInput / aspectRatio;
                         WidthMutual = true;
-                        mainForm.SetWidth = (int)heigthValue;
+                        mainForm.SetWidth = (int)widthValue;
                         mainForm.button9_Switch(true);
                     }
                     else
