@@ -11,7 +11,6 @@ using OpenCvSharp;          // 引入 OpenCvSharp
 using OpenCvSharp.Extensions; // 用於轉換 Mat 和 Bitmap
 using System;
 using System.Drawing;        // 引入 Bitmap
-using System.Text;          // 引入 StringBuilder
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Threading;
@@ -75,7 +74,7 @@ namespace next_cut
                 if (WidthMutual == false)
                 {
 
-                    double aspectRatio = (float)g_currentImage.Width / (float)g_currentImage.Height;
+                    double aspectRatio = (float)g_currentImage.Width / g_currentImage.Height;
                     int userWidthInput = mainForm.SetWidth;
                     if (userWidthInput != 0)
                     {
@@ -115,7 +114,7 @@ namespace next_cut
             cts?.Cancel(); // 取消之前的延遲任務
             cts = new CancellationTokenSource();
 
-            double aspectRatio = (float)g_currentImage.Width / (float)g_currentImage.Height;
+            double aspectRatio = (float)g_currentImage.Width / g_currentImage.Height;
             int userWidthInput = mainForm.SetWidth;
             if (userWidthInput == 0)
             {
@@ -147,7 +146,7 @@ namespace next_cut
 
         public async void HightTextChanged(object sender, EventArgs e)
         {
-            MyFrom mainForm = (Application.OpenForms["MyFrom"] as MyFrom);
+            MyFrom mainForm = Application.OpenForms["MyFrom"] as MyFrom;
             if (flag == false)
                 mainForm.button9_Switch(false);
             else
@@ -163,7 +162,7 @@ namespace next_cut
                 {
                     // Here the ratio is height over width, so dividing the typed height by it
                     // gives the width. For 800x600 the ratio is 0.75, and 45 gives 60.
-                    double aspectRatio = (float)g_currentImage.Height / (float)g_currentImage.Width;
+                    double aspectRatio = (float)g_currentImage.Height / g_currentImage.Width;
                     int userHeightInput = mainForm.SetHightM;
                     if (userHeightInput != 0)
                     {
