@@ -4,7 +4,7 @@
  * Update_pixels. The two text-changed handlers wait 300 ms through the shared cts, so only the
  * latest edit is acted on. They then write the other dimension from the picture's aspect ratio.
  * WidthMutual and HeightMutual make the next handler of the written box skip recalculating once,
- * and flag keeps button9 enabled after Update_pixels. Contrast and brightness are always
+ * and keepButton9Enabled keeps button9 enabled after Update_pixels. Contrast and brightness are always
  * recomputed from _originalImage, so repeated slider moves do not build up.
  */
 using OpenCvSharp;          // 引入 OpenCvSharp
@@ -50,7 +50,7 @@ namespace next_cut
         /// Set by Update_pixels so that the next text-changed handler leaves button9 enabled; that
         /// handler then clears it.
         /// </summary>
-        private bool flag = false;
+        private bool keepButton9Enabled = false;
 
         /// <summary>
         /// Example: on an 800x600 picture (ratio 1.333), a width of 60 becomes a height of 45 once
@@ -59,10 +59,10 @@ namespace next_cut
         public async void WidthTextChanged(object sender, EventArgs e)
         {
             MyFrom mainForm = Application.OpenForms["MyFrom"] as MyFrom;
-            if (flag == false)
+            if (keepButton9Enabled == false)
                 mainForm.button9_Switch(false);
             else
-                flag = false;
+                keepButton9Enabled = false;
 
             cts?.Cancel(); // 取消之前的延遲任務
             cts = new CancellationTokenSource();
@@ -129,7 +129,7 @@ namespace next_cut
             mainForm.SetHightM = (int)heightValue;
 
             mainForm.button9_Switch(true);
-            flag = true;
+            keepButton9Enabled = true;
             try
             {
                 await Task.Delay(800, cts.Token);
@@ -147,10 +147,10 @@ namespace next_cut
         public async void HightTextChanged(object sender, EventArgs e)
         {
             MyFrom mainForm = Application.OpenForms["MyFrom"] as MyFrom;
-            if (flag == false)
+            if (keepButton9Enabled == false)
                 mainForm.button9_Switch(false);
             else
-                flag = false;
+                keepButton9Enabled = false;
 
             cts?.Cancel(); // 取消之前的延遲任務
             cts = new CancellationTokenSource();
