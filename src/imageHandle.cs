@@ -53,8 +53,8 @@ namespace next_cut
         private bool keepButton9Enabled = false;
 
         /// <summary>
-        /// Example: on an 800x600 picture (ratio 1.333), a width of 60 becomes a height of 45 once
-        /// 300 ms pass with no further edits.
+        /// Example: on an 800x600 picture, a width of 60 becomes a height of 44 once 300 ms pass
+        /// with no further edits; the float ratio 1.3333334 gives 44.99..., which the cast truncates.
         /// </summary>
         public async void WidthTextChanged(object sender, EventArgs e)
         {
